@@ -32,11 +32,12 @@ namespace TinyEditor
 
         protected override void Dispose(bool disposing)
         {
-            // The components container owns the tray icon and its menu, so disposing it removes
-            // the icon from the tray.
+            // The tray icon is disposed on its own, since Mono's NotifyIcon does not join the
+            // components container; disposing it removes the icon from the tray.
             if (disposing && (components != null))
             {
                 components.Dispose();
+                notifyIcon1.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -263,10 +264,17 @@ namespace TinyEditor
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
             OpenFileDialog dialog = new OpenFileDialog();
-
+            dialog.Filter = "TXT|*.txt|RTF|*.rtf";
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                this.ed.LoadFile(dialog.FileName);
+                if (dialog.FilterIndex == 1)
+                {
+                    this.ed.LoadFile(dialog.FileName, RichTextBoxStreamType.PlainText);
+                }
+                else
+                {
+                    this.ed.LoadFile(dialog.FileName);
+                }
             }
 
         }
