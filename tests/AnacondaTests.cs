@@ -41,15 +41,15 @@ namespace TinyEditor.Tests
 
         private ToolStripMenuItem Item(ToolStripItemCollection items, string text)
         {
-            ToolStripMenuItem found = null;
             foreach (ToolStripItem item in items)
             {
                 if (item.Text == text)
                     return (ToolStripMenuItem)item;
-                if (item is ToolStripMenuItem && found == null)
-                    found = this.Item(((ToolStripMenuItem)item).DropDownItems, text);
+                ToolStripMenuItem found = item is ToolStripMenuItem ? this.Item(((ToolStripMenuItem)item).DropDownItems, text) : null;
+                if (found != null)
+                    return found;
             }
-            return found;
+            return null;
         }
 
         // Clicks the menu item; a modal dialog that it opens is filled in and answered by a timer.
