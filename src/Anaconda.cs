@@ -267,7 +267,8 @@ namespace TinyEditor
             dialog.Filter = "TXT|*.txt|RTF|*.rtf";
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                if (dialog.FilterIndex == 1)
+                // A file that is not rich text loads as plain text, whichever filter was chosen.
+                if (dialog.FilterIndex == 1 || !System.IO.File.ReadAllText(dialog.FileName).StartsWith("{\\rtf"))
                 {
                     this.ed.LoadFile(dialog.FileName, RichTextBoxStreamType.PlainText);
                 }

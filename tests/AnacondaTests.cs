@@ -152,6 +152,10 @@ namespace TinyEditor.Tests
             File.WriteAllText(txt, "hello plain\nline two\n");
             Assert.IsTrue(this.Click("Open", "Open", this.FileChoice(txt, 1)));
             Assert.AreEqual(new string[] { "hello plain", "line two" }, this.ed.Text.TrimEnd('\n').Split('\n'));
+            // A plain text file chosen under the RTF filter still loads as plain text.
+            this.ed.Text = "";
+            Assert.IsTrue(this.Click("Open", "Open", this.FileChoice(txt, 2)));
+            Assert.AreEqual(new string[] { "hello plain", "line two" }, this.ed.Text.TrimEnd('\n').Split('\n'));
             this.ed.Text = "rich text";
             this.Click("Save", "Save", this.FileChoice(rtf, 2));
             this.ed.Text = "";
